@@ -10,9 +10,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class Player
 {
+    /// <summary>The second player's app, joining the way the game hosts.</summary>
+    public static Partner partner;
+
     /// <summary>A fresh engine with the scenes registered and the menu loaded.</summary>
     public static void Start(int seed, bool useBluetooth)
     {
+        if (partner != null) partner.Leave();
+        partner = new Partner(NetworkCallEmitter.CALL_MSG, useBluetooth);
         Engine.Reset(seed);
         MenuHandler.FIRSTLOAD = true;
         GameHandler.gameState = GameHandler.GAMESTATES.NEW;
@@ -77,6 +82,7 @@ public static class Player
         foreach (MobBehaviour mob in UnityEngine.Object.FindObjectsOfType<MobBehaviour>())
             s.Append(string.Format(CultureInfo.InvariantCulture, "mob {0} type {1} health {2} distance {3:0.0}\n",
                 mob.id, mob.GetType().Name.Substring(9), Health(mob), mob.transform.position.magnitude));
+        foreach (string message in partner.received.Values) s.Append("partner got " + message + "\n");
         return s.ToString();
     }
 }

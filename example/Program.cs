@@ -20,7 +20,7 @@ public static class Program
         }
 
         Player.Start(seed, bluetooth);
-        Console.WriteLine("In the menu. Commands: look NAME | look X Y Z | wait SECONDS | click | app | esc | show | quit");
+        Console.WriteLine("In the menu. Commands: look NAME | look X Y Z | wait SECONDS | click | app | esc | show | partner join | partner leave | partner CALL VALUES | quit");
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -59,6 +59,17 @@ public static class Program
                 return "";
             case "show":
                 return Player.Show();
+            case "partner" when words.Length == 2 && words[1] == "join":
+                return Player.partner.Join() ? "partner joined\n" : "partner found no host to join\n";
+            case "partner" when words.Length == 2 && words[1] == "leave":
+                Player.partner.Leave();
+                return "partner left\n";
+            case "partner" when words.Length > 1:
+                if (!Player.partner.joined) return "partner has not joined\n";
+                try { Player.partner.Send(string.Join(' ', words, 1, words.Length - 1)); }
+                catch (FormatException) { return "the game could not read that call\n"; }
+                catch (IndexOutOfRangeException) { return "the game could not read that call\n"; }
+                return "";
         }
         return "unknown: " + string.Join(' ', words) + "\n";
     }

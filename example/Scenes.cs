@@ -219,6 +219,15 @@ public static class Scenes
             handler.HUDReplay = replay;
             Make("NetworkCallEmitter", Vector3.zero).AddComponent<NetworkCallEmitter>();
             Make("NetworkDiscovery", Vector3.zero).AddComponent<NetworkDiscovery>();
+            Make("NetworkCallReceiver", Vector3.zero).AddComponent<NetworkCallReceiver>();
+            GameObject soundyObject = Make("Soundy", Vector3.zero);
+            soundyObject.AddComponent<AudioSource>();
+            soundyObject.AddComponent<AudioSource>();
+            Soundy soundy = soundyObject.AddComponent<Soundy>();
+            soundy.minDistance = 5;
+            soundy.maxDistance = 15;
+            Engine.Prefab(soundyObject);
+            Make("SoundySpawning", Vector3.zero).AddComponent<SoundySpawning>().soundy = soundy;
         }
         else
         {

@@ -33,4 +33,12 @@ public class HostBluetoothServer : MonoBehaviour
             server.Send(message);
         }
     }
+
+    /// <summary>
+    /// The next text the partner sent, or null when there is none.
+    /// </summary>
+    public string ReadMessage()
+    {
+        return server != null ? server.Read() : null;
+    }
 }

@@ -73,6 +73,7 @@ public class SingleplayerTests
         while (Time.time - start < 150)
         {
             Engine.Frame();
+            if (Time.time - start < 29) Assert.Equal(0, Game.Played("PowerUpSound"));
             foreach (MobBehaviour mob in Object.FindObjectsOfType<MobBehaviour>())
             {
                 mob.ChangeSpeed(0);
