@@ -105,11 +105,12 @@ public class MenuTests
     [Fact]
     public void BackInTheMenuStopsHostAndBluetoothButNotAtFirst()
     {
-        Game.Menu();
+        Player.Start(7, false);
         Game.Find<Manager>().StartHost();
         Game.Find<HostBluetoothServer>().HostServer();
         Player.Wait(0.1f);
         Assert.True(NetworkServer.active);
+        Assert.NotNull(BluetoothServer.listening);
         Engine.LoadScene("MenuScene");
         Engine.Frame();
         Assert.False(NetworkServer.active);
