@@ -1,8 +1,6 @@
 // Stand-in for Unity's object model (Object, GameObject, Component, Behaviour, MonoBehaviour,
 // Transform): only the members the scripts call, plus what the engine's frame step in Engine.cs needs.
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

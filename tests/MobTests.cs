@@ -26,7 +26,7 @@ public class MobTests
         Player.Wait(1.9f);
         Assert.True(mob != null);
         Assert.True(mob.healthDisplay == null);
-        Assert.True(Vector3.Angle(mob.transform.forward, Vector3.up) < 10);
+        Assert.True(Vector3.Angle(mob.transform.forward, new Vector3(0, 1, 0)) < 10);
         Assert.Equal(1, Game.Played("EnemyType1Moan") + Game.Played("EnemyType1Growl"));
         Player.Wait(0.2f);
         Assert.True(mob == null);
