@@ -183,14 +183,12 @@ public class GameHandlerMP : GameHandler
                 networkCallEmitter.UsePowerUp(5);
             }
 
-            // This sends the ammunition before it is reset below, so the value sent is what was
-            // left from the last round.
+            currentAmmunition = ammunition;
             networkCallEmitter.UpdateAmmunition(currentAmmunition);
             
 
             FindObjectOfType<BentLaser>().TogglePrediction(true);
 
-            currentAmmunition = ammunition;
             timeRemaining = totalTime;
 
             gameState = GAMESTATES.PLAY;

@@ -63,6 +63,20 @@ public class PowerUpSpawning : MonoBehaviour
             print("PowerUp activated");
             audioController.PlayPowerUpSound();
 
+            // A power-up still running is ended first, so its slowdown or walls are undone.
+            if (powerUpActive)
+            {
+                timeRemaining = 0;
+                if (this.type == 1)
+                {
+                    UpdatePowerUp1();
+                }
+                else if (this.type == 3)
+                {
+                    UpdatePowerUp3();
+                }
+            }
+
             // Stored so Update can dispatch to the active power-up's per-frame step.
             this.type = type;
 

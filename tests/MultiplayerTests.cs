@@ -86,7 +86,7 @@ public class MultiplayerTests
         partner.Join();
         Game.Find<GameHandlerMP>().totalTime = 3;
         Game.Play();
-        Assert.Equal("UpdateAmmunition 0", Got("UpdateAmmunition"));
+        Assert.Equal("UpdateAmmunition 200", Got("UpdateAmmunition"));
         Player.Look(new Vector3(0, 0, 1));
         Player.Click();
         Assert.Equal("00:02", Game.Text("HUDTimeRemaining"));

@@ -120,6 +120,15 @@ public class RoundTests
         Player.Wait(5.1f);
         Assert.Empty(Object.FindObjectsOfType<PlaySoundOnImpact>());
         Assert.Equal(3, Game.Played("PowerUpSound"));
+
+        // A new power-up ends the running one: the walls come down, the mobs walk at full speed.
+        powerUps.ActivatePowerUp(3);
+        powerUps.ActivatePowerUp(1);
+        Assert.Empty(Object.FindObjectsOfType<PlaySoundOnImpact>());
+        powerUps.ActivatePowerUp(2);
+        z = mob.transform.position.z;
+        Player.Wait(1);
+        Assert.Equal(z - 1, mob.transform.position.z, 1);
     }
 
     [Fact]
