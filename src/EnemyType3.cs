@@ -15,7 +15,7 @@ public class EnemyType3 : MobBehaviour
     void Update()
     {
         Refresh();
-        if(Vector3.Distance(transform.position, new Vector3(0, 0, 0)) < 4 && !transformed && !destroyed)
+        if(Vector3.Distance(transform.position, Vector3.zero) < 4 && !transformed && !destroyed)
         {
             currentHealth = 0;
             Destroy();

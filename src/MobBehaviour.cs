@@ -68,14 +68,14 @@ public class MobBehaviour : MonoBehaviour
             transform.rotation = Quaternion.Slerp(transform.rotation, normalRotation, Time.deltaTime * 5);
             // Health is reduced to a ratio for the display; with 3 health and 2 left it scales to
             // 0.67.
-            float ratio = (float)currentHealth / (float)health;
+            float ratio = (float)currentHealth / health;
             healthDisplay.transform.localScale = new Vector3(ratio, ratio, ratio);
 
             UpdateSound();
 
             // Only the first mob to get close ends the round, since the state check stops later
             // calls while the game is stopped.
-            if (Vector3.Distance(transform.position, new Vector3(0, 0, 0)) < distanceToDeath && GameHandler.gameState != GameHandler.GAMESTATES.STOP)
+            if (Vector3.Distance(transform.position, Vector3.zero) < distanceToDeath && GameHandler.gameState != GameHandler.GAMESTATES.STOP)
             {
                 gameHandler.Stop(false);
                 FindObjectOfType<CameraEffectDeath>().PlayEffect();

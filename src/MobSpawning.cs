@@ -26,7 +26,7 @@ public class MobSpawning : MonoBehaviour
         {
 	        // Left at zero when spawnLocation is outside 1 to 4, so the mob still spawns but with
 	        // no direction.
-	        Vector3 spawnDirection = new Vector3(0,0,0);
+	        Vector3 spawnDirection = Vector3.zero;
 
 	        switch (spawnLocation)
 	        {

@@ -18,7 +18,7 @@ public class ProjectileBehaviour : MonoBehaviour {
         // it.
         timer = timeUntillDespawn;
         maxScale = transform.localScale.x;
-        transform.localScale = new Vector3(0, 0, 0);
+        transform.localScale = Vector3.zero;
 	}
 	
 	// Update is called once per frame
