@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Drives the start's scenes as a player would, for the job tests.</summary>
+/// <summary>Drives the start's scenes as a player would, for the tests.</summary>
 static class Game
 {
     public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
